@@ -1,0 +1,23 @@
+/*
+ * Stand-in for the native application's structs and the Windows window handle that the callback
+ * holders in 003_part point to. The holders only keep these pointers, so the types are opaque and
+ * empty here.
+ */
+namespace GSI
+{
+    internal struct VersionInfo
+    {
+    }
+
+    internal struct LicenseUpdate
+    {
+    }
+
+    internal struct OnlineNews
+    {
+    }
+}
+
+internal struct HWND__
+{
+}
