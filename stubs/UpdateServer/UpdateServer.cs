@@ -111,25 +111,21 @@ public class UpdateServer
         return new XElement(Soap + "Fault", new XElement("faultcode", "soap:" + code), new XElement("faultstring", message), new XElement("detail"));
     }
 
+    static readonly string[] Operations = { "GetLatestVersion", "GetLatestVersion2", "GetLatestVersionInfo", "GetLatestVersionInfo2", "GetOnlineNews" };
+
     string Call(string op, XElement request)
     {
+        if (!Operations.Contains(op))
+            throw new ArgumentException("Unknown operation " + op + ".");
         Version current = VersionArgument(request, "CurrentVersion");
         // The three-argument operations end in 2 and also carry InstalledVersion.
         Version installed = op.EndsWith("2") ? VersionArgument(request, "InstalledVersion") : null;
         var latest = Read("releases.txt").OrderBy(r => r.Item1).Last();
-        switch (op)
-        {
-            case "GetLatestVersion":
-            case "GetLatestVersion2":
-                return latest.Item1.ToString();
-            case "GetLatestVersionInfo":
-            case "GetLatestVersionInfo2":
-                return latest.Item1 > current && (installed == null || latest.Item1 > installed) ? latest.Item2 : "";
-            case "GetOnlineNews":
-                return string.Join("\n", Read("news.txt").Where(n => n.Item1 >= current).Select(n => n.Item2));
-            default:
-                throw new ArgumentException("Unknown operation " + op + ".");
-        }
+        if (op == "GetOnlineNews")
+            return string.Join("\n", Read("news.txt").Where(n => n.Item1 >= current).Select(n => n.Item2));
+        if (op.StartsWith("GetLatestVersionInfo"))
+            return latest.Item1 > current && (installed == null || latest.Item1 > installed) ? latest.Item2 : "";
+        return latest.Item1.ToString();
     }
 
     static Version VersionArgument(XElement request, string name)
