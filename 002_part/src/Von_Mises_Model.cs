@@ -120,7 +120,10 @@ public class Von_Mises_Model : Function
             mC *= tmp2;
 
             // The matrix passed in by the caller is modified in place.
-            mCee -= mC;
+            for (int i = 0; i < 4; i++)
+            {
+                for (int k = 0; k < 4; k++) { mCee[i, k] -= mC[i, k]; }
+            }
 
         }
     }
@@ -231,7 +234,7 @@ public class Von_Mises_Model : Function
             }
 
             // PWP is added back, reversing the earlier subtraction, so the host receives total
-            // stress.
+            // stress. The shear entry, which PWP never left, is read from npTempStr below.
             npTrial_str = npTempStr + PWP;
         }
         else
@@ -244,7 +247,7 @@ public class Von_Mises_Model : Function
         Stresses.x = npTrial_str[0, 0];
         Stresses.y = npTrial_str[0, 1];
         Stresses.z = npTrial_str[0, 2];
-        Stresses.xyShear = npTrial_str[0, 3];
+        Stresses.xyShear = npTempStr[0, 3];
         // As in the linear model, the void ratio is reported as zero.
         Stresses.voidRatio = 0.0;
     }

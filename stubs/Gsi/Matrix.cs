@@ -1,7 +1,6 @@
 /*
  * Stand-in for the host program's add-in API: the Matrix the add-ins compute with. The arithmetic
- * is handed on to MathNet.Numerics. -= changes the matrix it is applied to, so a matrix the host
- * passed in comes back modified.
+ * is handed on to MathNet.Numerics.
  */
 using MathNet.Numerics.LinearAlgebra;
 
@@ -35,11 +34,6 @@ namespace Gsi
         public static Matrix operator +(Matrix a, double s) { return new Matrix(a.m_ + s); }
         public static Matrix operator -(Matrix a, double s) { return new Matrix(a.m_ - s); }
 
-        public void operator -=(Matrix b)
-        {
-            m_.Subtract(b.m_, m_);
-        }
-
         public static Matrix Transpose(Matrix a)
         {
             return new Matrix(a.m_.Transpose());
@@ -65,17 +59,6 @@ namespace Gsi
         static Vector<double> Entries(Matrix a)
         {
             return Vector<double>.Build.Dense(a.m_.ToColumnMajorArray());
-        }
-    }
-}
-
-namespace System.Runtime.CompilerServices
-{
-    // net48 lacks this attribute, which the compiler puts on the instance -= operator above.
-    internal sealed class CompilerFeatureRequiredAttribute : Attribute
-    {
-        public CompilerFeatureRequiredAttribute(string featureName)
-        {
         }
     }
 }
