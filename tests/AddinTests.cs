@@ -59,6 +59,9 @@ public class AddinTests
             f.SetParam(DataParamType.Stress_xx, -10);
             f.SetParam(DataParamType.Stress_yy, -5);
         }
+        // The pore pressure, which CalculateMatrix reads from HardMat, leaves shear alone.
+        model.SetParam(DataParamType.HardMat, -10);
+        model.CalculateMatrix(Matrix.Zero(4, 4));
         var s = new Stresses();
         var expected = new Stresses();
         model.UpdateStresses(Row(-0.001, 0, 0.0005, 0.0002), ref s);

@@ -36,7 +36,7 @@ public class Common_Functions
 
     // Calculation of stress invariants, p, q, theta and J2
     // J2 = the 2nd invariant of deviatoric stresses = 1/6 * [ (s1-s2)^2 + (s2-s3)^2 + (s3-s1)^2 ]
-    // J3 = the 3rd invariant deviatoric stresses = (2x-y-z)/3 * [(2y-z-x)/3 * (2z-x-y)/3 - tauxy*tauxy]
+    // J3 = the 3rd invariant deviatoric stresses = (2z-x-y)/3 * [(2x-y-z)/3 * (2y-z-x)/3 - tauxy*tauxy]
     // p  = Mean Stress    = (sxx+syy+szz) / 3
     // q  = Deviator Stress = sqrt (3 * J2))     
     // Theta = 1/3 * asin(-3*sqrt(3)*J3 / (2*J2^1.5))
@@ -68,7 +68,7 @@ public class Common_Functions
 
         // f, g and h are the deviatoric normal stresses. For the example, f=-33.33 and g=h=16.67,
         // so J3=-33.33*16.67*16.67=-9259.
-        fJ3 = f* g * h-  f * s4 * s4;
+        fJ3 = f* g * h-  h * s4 * s4;
 
 
         // These are slightly different from PLAXIS manual because q = -sqrt(3*J2)
