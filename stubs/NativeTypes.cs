@@ -1,6 +1,6 @@
 /*
  * Stand-in for the native application's structs and the Windows window handle that the callback
- * holders in 003_part point to. The holders only keep these pointers, so the types are opaque and
+ * holders in AutoUpdate point to. The holders only keep these pointers, so the types are opaque and
  * empty here.
  */
 namespace GSI

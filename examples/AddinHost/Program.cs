@@ -1,5 +1,5 @@
 /*
- * Plays the host program's part for the add-ins in 002_part: creates the named add-in class, sets
+ * Plays the host program's part for the add-ins in Addins: creates the named add-in class, sets
  * its parameters and what GetParam returns, then calls it as the host does.
  * Usage: AddinHost <Class> [Name=value ...] [number ...]
  * A curve function prints Calculate(x) for each number. A soil model runs one step for each
