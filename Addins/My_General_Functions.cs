@@ -11,7 +11,7 @@ public class My_General_Functions
 
     static public double Van_G_K_Unsat(double pressure,double fa, double  fn, double fm,double fKsat)
     {
-        double fansinser;
+        double fKUnsat;
         if (pressure < 0.0) // suction
         {
             double abs_psi = Math.Abs(pressure);
@@ -26,13 +26,13 @@ public class My_General_Functions
             // K=Ksat*0.0858/1.189, about 0.072*Ksat.
             double temp5 = Math.Pow(1.0 - (temp2 * temp4), 2.0);
             // Calculate unsaturated hydraulic conductivity
-            fansinser = fKsat * (temp5 / temp1);
+            fKUnsat = fKsat * (temp5 / temp1);
         }
         else
         {
-            fansinser = fKsat;
+            fKUnsat = fKsat;
         }
-        return fansinser;
+        return fKUnsat;
     }
 
     static public double Van_G_VWC(double pressure,  // pore pressure

@@ -38,10 +38,10 @@ public class Von_Mises_Model : Function
         Matrix mDevStress = Matrix.Zero(1,4);
         double J2, J3, th, sig_m;
         Common_Functions.CalcStressInvariants(mStresses, out mDevStress, out J2, out J3, out th, out sig_m);
-        // The variable p holds sqrt(3*J2), so yield occurs when sqrt(J2) reaches Cu. Example:
+        // The variable q holds sqrt(3*J2), so yield occurs when sqrt(J2) reaches Cu. Example:
         // sqrt(3*J2)=50 and Cu=20 give 50-34.64=15.36, which is yielding.
-        double p = Math.Pow((3 * J2), 0.5);
-        fYield = p - Math.Pow(3.0, 0.5) * Cu;
+        double q = Math.Pow((3 * J2), 0.5);
+        fYield = q - Math.Pow(3.0, 0.5) * Cu;
 
     }
 
@@ -91,21 +91,21 @@ public class Von_Mises_Model : Function
         // plastic.
         if (PlasticExplicit > 1 && fLastYield > 0.0)
         {
-            Matrix mSrt_ep = Matrix.Zero(1, 4);
-            Matrix mSrt_epTran = Matrix.Zero(4, 1);
+            Matrix mGflow = Matrix.Zero(1, 4);
+            Matrix mGflowTran = Matrix.Zero(4, 1);
             Matrix mQd_s = Matrix.Zero(1, 4);
             Matrix mQdTrans = Matrix.Zero(4, 1);
             Matrix mC = Matrix.Zero(4, 4);
 
 
-            Von_mises_PlasticFlow(npStress, out mSrt_ep);
-            mSrt_epTran = Matrix.Transpose(mSrt_ep);
-            mQdTrans = mCee * mSrt_epTran;
+            Von_mises_PlasticFlow(npStress, out mGflow);
+            mGflowTran = Matrix.Transpose(mGflow);
+            mQdTrans = mCee * mGflowTran;
             mQd_s = Matrix.Transpose(mQdTrans);
 
             // The scalar a.Cee.a is the denominator of the tangent. It is held at 1e-10 in
             // magnitude to avoid dividing by zero.
-            double tmp2 = Matrix.Dot(mSrt_ep, mQdTrans);
+            double tmp2 = Matrix.Dot(mGflow, mQdTrans);
 
             if (Math.Abs(tmp2) < 1e-10)
             {
